@@ -1,0 +1,9 @@
+namespace GALMEZA.Utilities
+{
+    public static class RangeUtils 
+    {
+        public static bool IsInRange(double value, double min, double max) 
+            => max >= value 
+            && value >= min;
+    }
+}
