@@ -33,7 +33,7 @@ public static class StringUtilities
         {
             // Walks from the right so earlier insert positions stay valid. For an even length the
             // first gap is two from the end, e.g. "ABCDEF" becomes "AB CD EF". With None an odd
-            // length stays odd, so the first gap is one from the end: "ABCDE" becomes "A BC DE".
+            // length stays odd, so the first gap is one from the end: "ABCDE" becomes "AB CD E".
             for (var i = builder.Length % 2 == 0 ? builder.Length - 2 : builder.Length - 1; i > 0; i -= 2)
                 builder.Insert(i, ' ');
         }
