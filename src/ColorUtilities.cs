@@ -12,7 +12,7 @@ namespace GALMEZA.Utilities
             strColor = Regex.Replace(strColor.Trim(), "0x", string.Empty);
             strColor = Regex.Match(strColor, @"([A-F]|\d)+", RegexOptions.IgnoreCase).Value;
 
-            byte[] convertedColor1 = BitConverter.GetBytes(Convert.ToInt32(strColor, 16)).ToArray();
+            byte[] convertedColor1 = Convert.FromHexString(strColor).AsEnumerable().Reverse().ToArray();
             Color convertedColor2;
             switch (convertedColor1.Length)
             {
