@@ -54,18 +54,12 @@ namespace GALMEZA.Utilities
 
         public static void DirectoryMove(string sourceDirName, string destDirName, bool copySubDirs = true)
         {
-            try
+            if (!Directory.Exists(sourceDirName))
             {
-                if (!Directory.Exists(sourceDirName))
-                {
-                    throw new DirectoryNotFoundException("Temporal base path " + sourceDirName + " does not exist.");
-                }
-                DirectoryCopy(sourceDirName, destDirName, copySubDirs);
+                throw new DirectoryNotFoundException("Temporal base path " + sourceDirName + " does not exist.");
             }
-            finally
-            {
-                TryDeleteDirectory(sourceDirName);
-            }
+            DirectoryCopy(sourceDirName, destDirName, copySubDirs);
+            TryDeleteDirectory(sourceDirName);
         }
 
         public static void DirectoryCopy(string sourceDirName, string destDirName, bool copySubDirs = true)

@@ -81,6 +81,16 @@ public class FileSystemTests : IDisposable
     }
 
     [Fact]
+    public void DirectoryMove_FailedCopyKeepsSource()
+    {
+        WriteFile("src/a.txt", "a");
+        string target = WriteFile("target", "a file, not a folder");
+
+        Assert.ThrowsAny<IOException>(() => DirectoryUtilities.DirectoryMove(Path.Combine(_root, "src"), target));
+        Assert.True(File.Exists(Path.Combine(_root, "src", "a.txt")));
+    }
+
+    [Fact]
     public void DirectoryCopyAndMove_MissingSourceThrows()
     {
         string missing = Path.Combine(_root, "missing");
