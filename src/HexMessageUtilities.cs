@@ -6,7 +6,7 @@ namespace GALMEZA.Utilities
 {
     public static class HexMessageUtilities
     {
-        private const string MessageRegexPattern = "^(\\s*)(([\\dA-F]{2})+(\\s*))+(\\s*)$";
+        private const string MessageRegexPattern = "^(\\s*)([\\dA-F]{2}(\\s*))+$";
 
         public static readonly string DefaultMessageValue = "00";
 

@@ -15,6 +15,15 @@ public class TextTests
     }
 
     [Fact]
+    public void IsMessageData_RejectsLongHexRunWithBadEndQuickly()
+    {
+        var check = Task.Run(() => HexMessageUtilities.IsMessageData(string.Concat(Enumerable.Repeat("AB", 40)) + "X"));
+
+        Assert.True(check.Wait(TimeSpan.FromSeconds(5)));
+        Assert.False(check.Result);
+    }
+
+    [Fact]
     public void HexMessage_BlankGivesDefaultAndNoHexPairThrows()
     {
         Assert.Equal("00", HexMessageUtilities.GetValidMessageValue(" "));
