@@ -1,5 +1,6 @@
 using GALMEZA.Extensions;
 using GALMEZA.Utilities.Models;
+using System.Buffers;
 using System.ComponentModel;
 using System.Text;
 
@@ -99,7 +100,8 @@ public static class StringUtilities
         if (destination.Length < requiredBytes)
             throw new ArgumentException($"Destination span (length: {destination.Length}) is too small for hex string (requires: {requiredBytes} bytes).");
 
-        Convert.FromHexString(str, destination, out _, out _);
+        if (Convert.FromHexString(str, destination, out _, out _) != OperationStatus.Done)
+            throw new FormatException($"'{str}' is not hex text of whole bytes.");
 
         if (reverseArray)
             destination[..requiredBytes].Reverse(); // Reverse only the filled part

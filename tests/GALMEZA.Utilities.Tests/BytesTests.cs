@@ -38,11 +38,13 @@ public class BytesTests
     }
 
     [Fact]
-    public void HexText_BlankOrTooSmallSpan_Throws()
+    public void HexText_BlankInvalidOrTooSmallSpan_Throws()
     {
         Assert.Throws<ArgumentException>(() => StringUtilities.HexStringToByteArray(" ", false));
         Assert.Throws<ArgumentException>(() => StringUtilities.HexStringToSpan("", new byte[1]));
         Assert.Throws<ArgumentException>(() => StringUtilities.HexStringToSpan("0A0B0C", new byte[2]));
+        Assert.Throws<FormatException>(() => StringUtilities.HexStringToSpan("0A1G", new byte[2]));
+        Assert.Throws<FormatException>(() => StringUtilities.HexStringToSpan("0A1", new byte[2]));
     }
 
     [Fact]
