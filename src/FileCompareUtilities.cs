@@ -15,9 +15,9 @@ namespace GALMEZA.Utilities
             }
 
             // Open the two files
-            using (FileStream stream1 = new FileStream(filepath, FileMode.Open))
+            using (FileStream stream1 = new FileStream(filepath, FileMode.Open, FileAccess.Read))
             {
-                using (FileStream stream2 = new FileStream(filepath2, FileMode.Open))
+                using (FileStream stream2 = new FileStream(filepath2, FileMode.Open, FileAccess.Read))
                 {
 
                     // Quick lenght check
