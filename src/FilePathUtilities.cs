@@ -6,7 +6,7 @@ namespace GALMEZA.Utilities
 {
     public static class FilePathUtilities
     {
-        private const string _filepathStartRegexPattern = @"^[A-z]:\\";
+        private const string _filepathStartRegexPattern = @"^[A-Za-z]:\\";
 
         public static void ValidateFilepath(string path, string extension)
         {

@@ -16,7 +16,7 @@ namespace GALMEZA.Utilities
 
                 if (!string.IsNullOrEmpty(numberText))
                 {
-                    string textPartInFront = Regex.Match(str, @"[^(\d)|(\s)]", RegexOptions.RightToLeft).Value;
+                    string textPartInFront = Regex.Match(str, @"[^\d\s]", RegexOptions.RightToLeft).Value;
 
                     if (string.IsNullOrEmpty(textPartInFront))
                     {

@@ -7,7 +7,7 @@ namespace GALMEZA.Utilities
     {
         public static byte[] GetSHA1Password(string password)
         {
-            SHA1 sha = SHA1.Create();
+            using SHA1 sha = SHA1.Create();
             byte[] passwordBytes = Encoding.UTF8.GetBytes(password);
             return sha.ComputeHash(passwordBytes);
         }
