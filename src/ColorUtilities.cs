@@ -12,24 +12,24 @@ namespace GALMEZA.Utilities
             strColor = Regex.Replace(strColor.Trim(), "0x", string.Empty);
             strColor = Regex.Match(strColor, @"([A-F]|\d)+", RegexOptions.IgnoreCase).Value;
 
-            byte[] convertedColor1 = Convert.FromHexString(strColor).AsEnumerable().Reverse().ToArray();
-            Color convertedColor2;
-            switch (convertedColor1.Length)
+            byte[] colorBytes = Convert.FromHexString(strColor).AsEnumerable().Reverse().ToArray();
+            Color color;
+            switch (colorBytes.Length)
             {
                 case 3:
-                    convertedColor2 = Color.FromArgb(0xFF, convertedColor1[2], convertedColor1[1],
-                        convertedColor1[0]);
+                    color = Color.FromArgb(0xFF, colorBytes[2], colorBytes[1],
+                        colorBytes[0]);
                     break;
                 case 4:
-                    convertedColor2 = Color.FromArgb(convertedColor1[3], convertedColor1[2], convertedColor1[1],
-                        convertedColor1[0]);
+                    color = Color.FromArgb(colorBytes[3], colorBytes[2], colorBytes[1],
+                        colorBytes[0]);
                     break;
                 case 8:
                 default:
                     throw new Exception("String length is not valid to represent a color: " + strColor + ".");
             }
 
-            return convertedColor2;
+            return color;
         }
 
         public static string ColorToString(Color appColor, bool includeAlpha, bool addHash = false)
