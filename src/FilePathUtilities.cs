@@ -51,17 +51,17 @@ namespace GALMEZA.Utilities
         {
             for (int i = 0; i < filePath.Length; i++)
             {
-                int c = filePath[i];
-                if (c >= (char)32)
+                char c = filePath[i];
+                if (c >= ' ')
                 {
                     switch (c)
                     {
-                        case (char)34:
-                        case (char)42:
-                        case (char)60:
-                        case (char)62:
-                        case (char)63:
-                        case (char)124:
+                        case '"':
+                        case '*':
+                        case '<':
+                        case '>':
+                        case '?':
+                        case '|':
                             break;
                         default:
                             continue;
