@@ -15,19 +15,12 @@ namespace GALMEZA.Utilities
             }
 
             string fileContent;
-            try
+            using (var fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                using (var fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                using (var reader = new StreamReader(path))
                 {
-                    using (var reader = new StreamReader(path))
-                    {
-                        fileContent = reader.ReadToEnd();
-                    }
+                    fileContent = reader.ReadToEnd();
                 }
-            }
-            catch (Exception e)
-            {
-                throw;
             }
 
             if(string.IsNullOrEmpty(fileContent))
@@ -39,38 +32,24 @@ namespace GALMEZA.Utilities
 
         public static void WriteLayoutFile(string basePath, string filename, string content)
         {
-            try
-            {
-                string filepath = Path.Combine(basePath, filename);
+            string filepath = Path.Combine(basePath, filename);
 
-                if (string.IsNullOrEmpty(content))
-                {
-                    throw new InvalidOperationException("Attempting to write null or empty content to layout file");
-                }
-
-                File.WriteAllText(filepath, content);
-            }
-            catch (Exception e)
+            if (string.IsNullOrEmpty(content))
             {
-                throw;
+                throw new InvalidOperationException("Attempting to write null or empty content to layout file");
             }
+
+            File.WriteAllText(filepath, content);
         }
 
         public static void WriteLayoutFilePath(string path, string content)
         {
-            try
+            if (string.IsNullOrEmpty(content))
             {
-                if (string.IsNullOrEmpty(content))
-                {
-                    throw new InvalidOperationException("Attempting to write null or empty content to layout file");
-                }
+                throw new InvalidOperationException("Attempting to write null or empty content to layout file");
+            }
 
-                File.WriteAllText(path, content);
-            }
-            catch (Exception e)
-            {
-                throw;
-            }
+            File.WriteAllText(path, content);
         }
     }
 }
