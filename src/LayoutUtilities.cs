@@ -17,7 +17,7 @@ namespace GALMEZA.Utilities
             string fileContent;
             using (var fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                using (var reader = new StreamReader(path))
+                using (var reader = new StreamReader(fileStream))
                 {
                     fileContent = reader.ReadToEnd();
                 }
