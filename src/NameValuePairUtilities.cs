@@ -49,7 +49,7 @@ namespace GALMEZA.Utilities
 
                 return new Tuple<string, int>(name.Trim(), -1);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return null;
             }
